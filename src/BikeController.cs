@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BikeController : MonoBehaviour {
+	public bool crashed;
+
+	public void setCrashed(bool crashed){
+		this.crashed = crashed;
+	}
+}
