@@ -21,13 +21,13 @@ public class LevelTests : GameTest {
 		Play ("level 1", "go", "wait 3", "pause", "wait 5");
 		Assert.Equal (0f, Time.timeScale);
 		Assert.True (Shown ("pausePanel"));
-		Assert.Equal ("00:03:02", Text ("time"));
+		Assert.Equal ("00:03:01", Text ("time"));
 
 		Program.Command ("resume");
 		Program.Command ("wait 2");
 		Assert.Equal (1f, Time.timeScale);
 		Assert.False (Shown ("pausePanel"));
-		Assert.Equal ("00:05:02", Text ("time"));
+		Assert.Equal ("00:05:01", Text ("time"));
 	}
 
 	[Fact]

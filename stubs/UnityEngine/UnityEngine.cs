@@ -282,7 +282,8 @@ namespace UnityEngine {
 
 	// The host's side of the engine: the frame loop.
 	public static class Engine {
-		public const double frame = 0.02;
+		// a power of two, so that game time adds up exactly
+		public const double frame = 1.0 / 64;
 		internal static double now;
 		static List<KeyValuePair<double, Action>> due = new List<KeyValuePair<double, Action>> ();
 
