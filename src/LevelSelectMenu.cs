@@ -137,14 +137,14 @@ public class LevelSelectMenu : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Chapter 2 starts counting at level 11. Its first lock opens once "level10" is saved.
+    /// Chapter 2 holds levels 11 to 20. Its first lock, and level 11, open once "level10" is saved.
     /// </summary>
     private void checkPlayerProgressChapter2()
     {
         Vector3 panelPosition = levelSelectPanel.transform.localPosition;
         int i = 0;
         string levelIndex;
-        canLoadLevel = 11;
+        canLoadLevel = 10;
         for (int level = 11; level <= 20; level++)
         {
             // The key read is one lower than the level, so this loop checks "level10" to
@@ -157,7 +157,7 @@ public class LevelSelectMenu : MonoBehaviour {
                 locks[i].SetActive(false);
                 i++;
                 // The loop only reaches 11 to 20, so the panel moves only when "level18" or
-                // "level19" is saved. For example, keys level10 and level11 give canLoadLevel 13,
+                // "level19" is saved. For example, keys level10 and level11 give canLoadLevel 12,
                 // hide locks 0 and 1, and leave the panel where it was.
                 switch (level)
                 {

@@ -78,6 +78,8 @@ public class RiderFall : MonoBehaviour {
 			
 			
 			// call game over
+			sceneController = GameObject.FindWithTag ("gamemnu").GetComponent<SceneConrtoller> ();
+			sceneController.stopTimer ();
 			Invoke ("callGameOver2", 2.0f);
 		}
 	}

@@ -76,6 +76,15 @@ public class LevelTests : GameTest {
 	}
 
 	[Fact]
+	public void CrashByCollisionAloneStopsTheTimerAndShowsGameOver () {
+		Play ("level 1", "go", "wait 1");
+		GameObject.Find ("rider").SendMessage ("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.Find ("ground") });
+		Program.Command ("wait 3");
+		Assert.True (Shown ("gameOverPanel"));
+		Assert.Equal ("00:01:00", Text ("theTime"));
+	}
+
+	[Fact]
 	public void ButtonsReloadTheLevelLoadTheNextAndTheMenu () {
 		Play ("level 1", "go", "wait 1", "finish", "next");
 		Assert.Equal ("level2", Application.loadedLevelName);

@@ -127,4 +127,16 @@ public class MenuTests : GameTest {
 		Program.Command ("select 1 4");
 		Assert.Equal ("level4", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void ChapterTwoLevelSelectOpensLevel11OnlyOnceLevel10IsSaved () {
+		Play ("select 2 11");
+		Assert.Equal ("mainmenu", Application.loadedLevelName);
+
+		PlayerPrefs.SetInt ("level10", 1200);
+		Play ("select 2 12");
+		Assert.Equal ("mainmenu", Application.loadedLevelName);
+		Program.Command ("select 2 11");
+		Assert.Equal ("level11", Application.loadedLevelName);
+	}
 }
