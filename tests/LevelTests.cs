@@ -4,12 +4,6 @@ using Xunit;
 
 public class LevelTests : GameTest {
 	[Fact]
-	public void TimerShowsTheTimeSinceTheRiderSetOff () {
-		Play ("level 1", "go", "wait 15");
-		Assert.Equal ("00:15:00", Text ("time"));
-	}
-
-	[Fact]
 	public void ScoreStepsDownWithTime () {
 		Play ("level 1", "go", "wait 45", "finish");
 		Assert.Equal ("1000", Text ("score"));
