@@ -112,8 +112,8 @@ public class SceneConrtoller : MonoBehaviour {
 				next.gameObject.SetActive (true);
 
 			// unlock next level
-			int maxunlled = PlayerPrefs.GetInt("maxUnlockedLevel", 1);
-			if(maxunlled <= Application.loadedLevel)
+			int maxLevelUnlocked = PlayerPrefs.GetInt("maxUnlockedLevel", 1);
+			if(maxLevelUnlocked <= Application.loadedLevel)
 				PlayerPrefs.SetInt("maxUnlockedLevel", Application.loadedLevel+1);
 
 			// display the score
