@@ -53,16 +53,16 @@ public class ChapterSelectScript : MonoBehaviour {
 		}
 
 		// instantiate the coming soon cover
-		GameObject commingSoon = (GameObject)Instantiate(	item,
+		GameObject comingSoon = (GameObject)Instantiate(	item,
 		                                               Vector3.zero,
 		                                               Quaternion.identity);
 		
-		commingSoon.transform.SetParent(chapterList.transform);
-		commingSoon.transform.localScale = autoLocalScale;
-		commingSoon.transform.localPosition = Vector3.zero;
+		comingSoon.transform.SetParent(chapterList.transform);
+		comingSoon.transform.localScale = autoLocalScale;
+		comingSoon.transform.localPosition = Vector3.zero;
 
 
-		items.Add (commingSoon);
+		items.Add (comingSoon);
 		yield return new WaitForSeconds (0.1f);
 	}
 }
