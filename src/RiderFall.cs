@@ -28,12 +28,12 @@ public class RiderFall : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.tag == "ground" || other.gameObject.tag == "box") {
 			// destroy everything
-			DestroyJoints(arm);
-			DestroyJoints(legFront);
-			DestroyJoints(legBack);
-			DestroyJoints(riderBody);
-			DestroyJoints(pider);
-			DestroyJoints(bikeBody);
+			DisableJoints(arm);
+			DisableJoints(legFront);
+			DisableJoints(legBack);
+			DisableJoints(riderBody);
+			DisableJoints(pider);
+			DisableJoints(bikeBody);
 
 			bikeController.setCrashed(true);
 			// The camera follows the rider instead of the bike.
@@ -58,12 +58,12 @@ public class RiderFall : MonoBehaviour {
 		if (other.gameObject.tag == "ground" || other.gameObject.tag == "box") {
 			// lose
 			// destroy everything
-			DestroyJoints(arm);
-			DestroyJoints(legFront);
-			DestroyJoints(legBack);
-			DestroyJoints(riderBody);
-			DestroyJoints(pider);
-			DestroyJoints(bikeBody);
+			DisableJoints(arm);
+			DisableJoints(legFront);
+			DisableJoints(legBack);
+			DisableJoints(riderBody);
+			DisableJoints(pider);
+			DisableJoints(bikeBody);
 
 			bikeController.setCrashed(true);
 			cam.target = this.gameObject.transform;
@@ -88,7 +88,7 @@ public class RiderFall : MonoBehaviour {
 	/// Joints are disabled rather than removed, and only those linked to bodies tagged bikebody,
 	/// pider or player.
 	/// </summary>
-	void DestroyJoints(GameObject par){
+	void DisableJoints(GameObject par){
 		HingeJoint2D[] joints = par.GetComponents<HingeJoint2D> ();
 		
 		foreach (HingeJoint2D joint in joints) {
