@@ -102,9 +102,9 @@ public class RiderFall : MonoBehaviour {
 			}
 		}
 		
-		SpringJoint2D[] sj2ds = par.GetComponents<SpringJoint2D> ();
+		SpringJoint2D[] springJoints = par.GetComponents<SpringJoint2D> ();
 		
-		foreach (SpringJoint2D sprJoint in sj2ds) {
+		foreach (SpringJoint2D sprJoint in springJoints) {
 			if (sprJoint.connectedBody.gameObject.tag == "bikebody" || sprJoint.connectedBody.gameObject.tag == "pider" || sprJoint.connectedBody.gameObject.tag == "player")
 				sprJoint.enabled = false;
 		}
